@@ -84,7 +84,7 @@ public partial class manage_UserShopManage_ProductManage : CustomerPageAction
             }
             // ContentModel is a comma-separated list of model IDs, and each one becomes an "add"
             // link. For example, "3,7" yields two links with ModelID=3 and ModelID=7. The built
-            // string is not assigned to any control here.
+            // string is shown in LitAddLinks.
             if (array != null)
             {
                 for (int i = 0; i < array.Length; i++)
@@ -92,6 +92,7 @@ public partial class manage_UserShopManage_ProductManage : CustomerPageAction
                     str2 = str2 + "&nbsp;|&nbsp;<a href=\"ProductAdd.aspx?ModelID=" + array[i] + "&NodeID=" + NodeID + "\">添加" + bmode.GetModelById(DataConverter.CLng(array[i])).ItemName + "</a>";
                 }
             }
+            LitAddLinks.Text = str2;
             DataBind("");
         }
     }
@@ -331,7 +332,7 @@ public partial class manage_UserShopManage_ProductManage : CustomerPageAction
     {
         string MarketPrice;
         double value = DataConverter.CDouble(money);
-        MarketPrice = Math.Round(value, 2).ToString();
+        MarketPrice = Math.Round(value, 2).ToString("0.00");
         if (MarketPrice.IndexOf(".") == -1)
         {
             MarketPrice += ".00";

@@ -1,0 +1,11 @@
+namespace EvreTix.Model
+{
+    /// <summary>
+    /// 内容
+    /// </summary>
+    public class M_CommonData
+    {
+        public int GeneralID { get; set; }
+        public string Title { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace EvreTix.Model
+{
+    /// <summary>
+    /// 会员
+    /// </summary>
+    public class M_UserInfo
+    {
+        public string UserName { get; set; }
+    }
+}
