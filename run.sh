@@ -58,7 +58,7 @@ fastcgi-mono-server4 /applications=/:"$root/src" /socket=tcp:127.0.0.1:9000 > "$
 nginx -e "$run/nginx.log" -c "$run/nginx.conf" &
 url="http://127.0.0.1:$port/manage/UserShopManage/ProductManage.aspx?NodeID=1"
 for i in $(seq 60); do
-  curl -s -o /dev/null -b "AdminName=admin;AdminToken=a7f3c9e1" "$url" && break
+  curl -sf -o /dev/null -b "AdminName=admin;AdminToken=a7f3c9e1" "$url" && break
   sleep 1
 done
 if [ "${1:-}" = test ]; then
