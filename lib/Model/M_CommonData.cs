@@ -5,7 +5,6 @@ namespace EvreTix.Model
     /// </summary>
     public class M_CommonData
     {
-        public int GeneralID { get; set; }
         public string Title { get; set; }
     }
 }
