@@ -36,7 +36,7 @@ namespace EvreTix.Tests
         }
 
         /// <summary>
-        /// 回发 html 中的表单:隐藏字段、下拉框与搜索框的默认值,再加上 fields
+        /// 向 html 中表单的 action 回发:隐藏字段、下拉框与搜索框的默认值,再加上 fields
         /// </summary>
         static Task<HttpResponseMessage> Post(string html, params string[] fields)
         {
@@ -49,7 +49,7 @@ namespace EvreTix.Tests
             {
                 form[fields[i]] = fields[i + 1];
             }
-            return Send(Page, Admin, form);
+            return Send("/manage/UserShopManage/" + WebUtility.HtmlDecode(Regex.Match(html, "<form method=\"post\" action=\"([^\"]+)\"").Groups[1].Value), Admin, form);
         }
 
         static async Task<string> PostText(string html, params string[] fields)
@@ -93,7 +93,7 @@ namespace EvreTix.Tests
         {
             string html = await Get();
             Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, Listed(html));
-            foreach (string cell in new[] { "爱丽丝小店", "爱丽丝商城 1", "alice", "12.50", "√", "×", "团购", "竞拍", "3 [警]", "UploadFiles/apple.jpg", "<a href=\"ProductAdd.aspx?ModelID=2&NodeID=1\">添加团购商品</a>" })
+            foreach (string cell in new[] { "爱丽丝小店", "爱丽丝商城 1", "alice", "12.50", "√", "×", "团购", "竞拍", "3 [警]", "src=\"../../UploadFiles/red apple.jpg\"", "<a href=\"ProductAdd.aspx?ModelID=2&NodeID=1\">添加团购商品</a>" })
             {
                 Assert.Contains(cell, html);
             }
@@ -186,11 +186,14 @@ namespace EvreTix.Tests
         }
 
         [Fact]
-        public async Task MoveRedirectsWithCheckedIds()
+        public async Task MoveMovesCheckedProductsToChosenNode()
         {
-            HttpResponseMessage response = await Post(await Get(), "Item", "2,5", "btnMove", "x");
-            Assert.Equal(HttpStatusCode.Found, response.StatusCode);
-            Assert.EndsWith("ProductManage.aspx?id=2,5", response.Headers.Location.ToString());
+            int[] ids = await Insert(0);
+            HttpResponseMessage response = await Post(await Get(), "Item", ids[0] + "," + ids[1], "btnMove", "x");
+            string html = await PostText(await Get(response.Headers.Location.ToString()), "DdlNode", "2", "btnMove", "x");
+            Assert.Contains("alert('批量移动成功!');location.href='ProductManage.aspx?NodeID=1'", html);
+            Assert.Equal("2\n2\n3", await Sql("SELECT NodeID FROM Products WHERE ID = ANY($1) ORDER BY ID", ids));
+            await Sql("DELETE FROM Products WHERE ID = ANY($1)", ids);
         }
 
         [Fact]

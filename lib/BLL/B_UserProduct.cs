@@ -150,5 +150,13 @@ namespace EvreTix.BLL
             }
             return type > 0 && type < SetSql.Length && DBHelper.ExecuteNonQuery(SetSql[type] + " WHERE ID = ANY(@p0)", idArray) > 0;
         }
+
+        /// <summary>
+        /// 把逗号分隔的商品 ID 移到节点 NodeID,至少移动一个商品时返回 true
+        /// </summary>
+        public bool MoveProduct(string ids, int NodeID)
+        {
+            return DBHelper.ExecuteNonQuery("UPDATE Products SET NodeID=@p1 WHERE ID::text = ANY(@p0)", (ids ?? "").Split(','), NodeID) > 0;
+        }
     }
 }

@@ -406,6 +406,8 @@ public partial class manage_UserShopManage_ProductManage : CustomerPageAction
     public string getproimg(string type)
     {
         string myurl = "";
+        // The lower-case copy is only for the checks below. The image link keeps the stored case.
+        string path = type;
         if (!string.IsNullOrEmpty(type))
         {
             type = type.ToLower();
@@ -415,16 +417,16 @@ public partial class manage_UserShopManage_ProductManage : CustomerPageAction
             if (type.IndexOf(".gif") > -1 || type.IndexOf(".jpg") > -1 || type.IndexOf(".png") > -1)
             {
                 string tempDir = SiteConfig.SiteOption.UploadDir.Replace("/", "") + "/";
-                // Paths that are absolute or already begin with the upload directory are used as
-                // given. Bare file names are prefixed with UploadDir. Both cases are put under
-                // "../../".
+                // Absolute URLs and site-rooted paths are used as given, and paths that already begin
+                // with the upload directory are put under "../../". Bare file names are put under
+                // "../../" and UploadDir. The path is encoded into a quoted attribute.
                 if (type.StartsWith("http://", true, System.Globalization.CultureInfo.CurrentCulture) || type.StartsWith("/", true, System.Globalization.CultureInfo.CurrentCulture) || type.StartsWith(tempDir, true, System.Globalization.CultureInfo.CurrentCulture))
                 {
-                    myurl = "<img src=../../" + type + " width=60 height=45>";
+                    myurl = "<img src=\"" + (type.StartsWith(tempDir, true, System.Globalization.CultureInfo.CurrentCulture) ? "../../" : "") + HttpUtility.HtmlAttributeEncode(path) + "\" width=60 height=45>";
                 }
                 else
                 {
-                    myurl = "<img src=../../" + SiteConfig.SiteOption.UploadDir + "/" + type + " width=60 height=45>";
+                    myurl = "<img src=\"../../" + SiteConfig.SiteOption.UploadDir + "/" + HttpUtility.HtmlAttributeEncode(path) + "\" width=60 height=45>";
                 }
             }
             else
@@ -572,15 +574,15 @@ public partial class manage_UserShopManage_ProductManage : CustomerPageAction
     }
 
     /// <summary>
-    /// This redirects with the selected ID list in the query string, and no NodeID is carried
-    /// along.
+    /// This redirects to ProductMove.aspx with the selected ID list and NodeID in the query
+    /// string, and the target node is chosen there.
     /// </summary>
     protected void btnMove_Click(object sender, EventArgs e)
     {
         string itemboxarr = Request.Form["Item"];
         if (!string.IsNullOrEmpty(itemboxarr))
         {
-            Response.Redirect("ProductManage.aspx?id=" + itemboxarr.ToString());
+            Response.Redirect("ProductMove.aspx?NodeID=" + NodeID + "&id=" + itemboxarr.ToString());
         }
     }
 
