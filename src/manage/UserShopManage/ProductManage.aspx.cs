@@ -52,7 +52,7 @@ public partial class manage_UserShopManage_ProductManage : CustomerPageAction
         // the grid is rebound by the event handlers.
         if (!Page.IsPostBack)
         {
-            EvreTix.Model.M_Node model = bNode.GetNodeXML(NodeID);
+            M_Node model = bNode.GetNodeXML(NodeID);
             string[] array = null;
             if (model.ContentModel != null)
             {
@@ -212,7 +212,7 @@ public partial class manage_UserShopManage_ProductManage : CustomerPageAction
     {
         int i;
         string t = "";
-        i = DataConverter.CLng(type.ToString());
+        i = DataConverter.CLng(type);
         if (i == 1)
         {
             t = "<font color=blue>√</font>";
@@ -230,7 +230,7 @@ public partial class manage_UserShopManage_ProductManage : CustomerPageAction
     /// <returns></returns>
     protected string GetUsername(string userid)
     {
-        EvreTix.Model.M_UserInfo model = buser.GetUserByUserID(int.Parse(userid));
+        M_UserInfo model = buser.GetUserByUserID(int.Parse(userid));
         return model.UserName;
     }
     /// <summary>
@@ -240,7 +240,7 @@ public partial class manage_UserShopManage_ProductManage : CustomerPageAction
     /// <returns></returns>
     protected string GetUserStore(string userid)
     {
-        EvreTix.Model.M_UserStoreTable model = ustbll.GetStoreTableByUserID(int.Parse(userid));
+        M_UserStoreTable model = ustbll.GetStoreTableByUserID(int.Parse(userid));
         return model.StoreName;
     }
     /// <summary>
@@ -287,7 +287,7 @@ public partial class manage_UserShopManage_ProductManage : CustomerPageAction
         int i;
         string t = "";
         i = DataConverter.CLng(id);
-        EvreTix.Model.M_UserProduct model = bll.GetproductByid(i);
+        M_UserProduct model = bll.GetproductByid(i);
         if (model.Stock <= model.StockDown)
         {
             t = "<font color=red>" + model.Stock.ToString() + " [警]</font>";
@@ -306,7 +306,7 @@ public partial class manage_UserShopManage_ProductManage : CustomerPageAction
     public string formatnewstype(string type)
     {
         string t = "";
-        int i = DataConverter.CLng(type.ToString());
+        int i = DataConverter.CLng(type);
         // The switch compares the raw string, so " 1" or "01" falls to the default "销售" label,
         // even though the parsed i would be 1.
         switch (type)
@@ -348,7 +348,7 @@ public partial class manage_UserShopManage_ProductManage : CustomerPageAction
     {
         int i;
         string t = "";
-        i = DataConverter.CLng(type.ToString());
+        i = DataConverter.CLng(type);
         if (i == 1)
         {
             t = "<font color=green>新</font>";
@@ -367,7 +367,7 @@ public partial class manage_UserShopManage_ProductManage : CustomerPageAction
     {
         int i;
         string t = "";
-        i = DataConverter.CLng(type.ToString());
+        i = DataConverter.CLng(type);
         if (i == 1)
         {
             t = "<font color=red>热</font>";
@@ -387,7 +387,7 @@ public partial class manage_UserShopManage_ProductManage : CustomerPageAction
     {
         int i;
         string t = "";
-        i = DataConverter.CLng(type.ToString());
+        i = DataConverter.CLng(type);
         if (i == 1)
         {
             t = "<font color=blue>精</font>";
@@ -582,7 +582,7 @@ public partial class manage_UserShopManage_ProductManage : CustomerPageAction
         string itemboxarr = Request.Form["Item"];
         if (!string.IsNullOrEmpty(itemboxarr))
         {
-            Response.Redirect("ProductMove.aspx?NodeID=" + NodeID + "&id=" + itemboxarr.ToString());
+            Response.Redirect("ProductMove.aspx?NodeID=" + NodeID + "&id=" + itemboxarr);
         }
     }
 
