@@ -182,7 +182,6 @@ public partial class manage_UserShopManage_ProductManage : CustomerPageAction
         }
         Egv.PageSize = pagesize;
         Egv.PageIndex = 0;
-        size = pagesize.ToString();
         DataBind();
     }
 
@@ -306,9 +305,7 @@ public partial class manage_UserShopManage_ProductManage : CustomerPageAction
     public string formatnewstype(string type)
     {
         string t = "";
-        int i = DataConverter.CLng(type);
-        // The switch compares the raw string, so " 1" or "01" falls to the default "销售" label,
-        // even though the parsed i would be 1.
+        // The switch compares the raw string, so " 1" or "01" falls to the default "销售" label.
         switch (type)
         {
             case "1":
@@ -443,7 +440,6 @@ public partial class manage_UserShopManage_ProductManage : CustomerPageAction
 
     protected void souchok_Click(object sender, EventArgs e)
     {
-        string property = souchtable.Text;
         string key = souchkey.Text;
         DataBind(key);
     }
