@@ -52,22 +52,22 @@ public partial class manage_UserShopManage_ProductManage : CustomerPageAction
         // the grid is rebound by the event handlers.
         if (!Page.IsPostBack)
         {
-            M_Node model = bNode.GetNodeXML(NodeID);
-            string[] array = null;
-            if (model.ContentModel != null)
+            M_Node node = bNode.GetNodeXML(NodeID);
+            string[] modelIds = null;
+            if (node.ContentModel != null)
             {
-                array = model.ContentModel.Split(',');
+                modelIds = node.ContentModel.Split(',');
             }
-            string str2 = "";
-            string str3 = Request.QueryString["menu"];
-            if (str3 != null)
+            string addLinks = "";
+            string menu = Request.QueryString["menu"];
+            if (menu != null)
             {
-                if (str3 == "delete")
+                if (menu == "delete")
                 {
-                    int iD = DataConverter.CLng(Request.QueryString["id"]);
+                    int id = DataConverter.CLng(Request.QueryString["id"]);
                     // The product is fetched by the same ID before deletion, and the delete call
                     // receives both the ID and that record.
-                    bool success = bll.DeleteByID(iD, bll.GetproductByid(iD));
+                    bool success = bll.DeleteByID(id, bll.GetproductByid(id));
                     string message = "";
                     if (success)
                     {
@@ -85,14 +85,14 @@ public partial class manage_UserShopManage_ProductManage : CustomerPageAction
             // ContentModel is a comma-separated list of model IDs, and each one becomes an "add"
             // link. For example, "3,7" yields two links with ModelID=3 and ModelID=7. The built
             // string is shown in LitAddLinks.
-            if (array != null)
+            if (modelIds != null)
             {
-                for (int i = 0; i < array.Length; i++)
+                for (int i = 0; i < modelIds.Length; i++)
                 {
-                    str2 = str2 + "&nbsp;|&nbsp;<a href=\"ProductAdd.aspx?ModelID=" + array[i] + "&NodeID=" + NodeID + "\">添加" + bmode.GetModelById(DataConverter.CLng(array[i])).ItemName + "</a>";
+                    addLinks = addLinks + "&nbsp;|&nbsp;<a href=\"ProductAdd.aspx?ModelID=" + modelIds[i] + "&NodeID=" + NodeID + "\">添加" + bmode.GetModelById(DataConverter.CLng(modelIds[i])).ItemName + "</a>";
                 }
             }
-            LitAddLinks.Text = str2;
+            LitAddLinks.Text = addLinks;
             DataBind("");
         }
     }
