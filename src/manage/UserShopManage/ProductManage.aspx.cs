@@ -21,7 +21,6 @@ public partial class manage_UserShopManage_ProductManage : CustomerPageAction
     B_Model bmode = new B_Model();
     B_UserStoreTable ustbll = new B_UserStoreTable();
     B_Content bcontent = new B_Content();
-    protected B_Content contentBll = new B_Content();
     protected int NodeID;
     protected string flag;
     protected int tempnodeid;
@@ -249,17 +248,17 @@ public partial class manage_UserShopManage_ProductManage : CustomerPageAction
     /// <returns></returns>
     protected string GetShopNameByInputer(string inputer)
     {
-        M_CommonData contentBll;
+        M_CommonData storeContent;
         // The inputer string goes through SafeSC.CheckDataEx and has its single quotes doubled
         // before it is put into the where clause.
         SafeSC.CheckDataEx(inputer);
         string safeInputer = inputer == null ? inputer : inputer.Replace("'", "''");
         // In the LIKE pattern, [_] matches a literal underscore, so only table names containing
         // "ZL_Store_" match.
-        contentBll = bcontent.SelReturnModel("where Inputer='" + safeInputer + "' And  tablename like '%ZL[_]Store[_]%'");
-        if (contentBll != null)
+        storeContent = bcontent.SelReturnModel("where Inputer='" + safeInputer + "' And  tablename like '%ZL[_]Store[_]%'");
+        if (storeContent != null)
         {
-            return bcontent.SelReturnModel("where Inputer='" + safeInputer + "' And  tablename like '%ZL[_]Store[_]%'").Title;
+            return storeContent.Title;
         }
         else
         {
@@ -274,7 +273,7 @@ public partial class manage_UserShopManage_ProductManage : CustomerPageAction
     /// <returns></returns>
     protected string GetShopIDByInputer(string inputer)
     {
-        return contentBll.GetGeneralID(inputer);
+        return bcontent.GetGeneralID(inputer);
     }
     /// <summary>
     /// This loads the product by ID for each row. When stock is at or below StockDown, the cell is
