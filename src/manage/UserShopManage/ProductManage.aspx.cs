@@ -23,7 +23,6 @@ public partial class manage_UserShopManage_ProductManage : CustomerPageAction
     B_Content bcontent = new B_Content();
     protected int NodeID;
     protected string flag;
-    protected int tempnodeid;
 
     /// <summary>
     /// Runs on every request, postbacks included. The permission check and NodeID parsing happen
